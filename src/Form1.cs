@@ -52,7 +52,7 @@ namespace AutoTagz
             {
                 parameters.Add("image", Convert.ToBase64String(File.ReadAllBytes(image)));
                 byte[] response =
-                    client.UploadValues("https://api.imgur.com/3/image", parameters);
+                    client.UploadValues(System.Configuration.ConfigurationManager.AppSettings["imageUploadUrl"], parameters);
                 // The image link is read with a regex rather than a JSON parser, taking the first
                 // "link" value in the response.
                 string result = System.Text.Encoding.ASCII.GetString(response);
@@ -80,7 +80,7 @@ namespace AutoTagz
             folderBrowserDialog1.ShowDialog();
             textBoxFolder.Text = folderBrowserDialog1.SelectedPath;
             folder = folderBrowserDialog1.SelectedPath;
-            images = Directory.GetFiles(folderBrowserDialog1.SelectedPath);
+            images = Directory.GetFiles(folderBrowserDialog1.SelectedPath).OrderBy(f => f, StringComparer.Ordinal).ToArray();
         }
 
         private void buttonThumb_Click(object sender, EventArgs e)
@@ -104,7 +104,7 @@ namespace AutoTagz
                 progressBarThumb.Value += 1;
                 count++;
             }
-            imageThumbnails = Directory.GetFiles(thumbPath);
+            imageThumbnails = Directory.GetFiles(thumbPath).OrderBy(f => f, StringComparer.Ordinal).ToArray();
         }
 
         private void buttonUpload_Click(object sender, EventArgs e)
@@ -117,7 +117,7 @@ namespace AutoTagz
             foreach (string image in imageThumbnails)
             {
                 imageLinks[count] = UploadImage(image);
-                tagLinks[count] = "http://iqdb.org/?url=" + imageLinks[count];
+                tagLinks[count] = System.Configuration.ConfigurationManager.AppSettings["tagLookupUrl"] + imageLinks[count];
                 progressBarUpload.Value += 1;
                 progressBarUpload.Update();
                 count++;
@@ -162,8 +162,8 @@ namespace AutoTagz
             progressBarTag.Maximum = images.Length;
             progressBarTag.Value = 0;
             // Links are matched to originals by position, so tagLinks[i] must come from the i-th
-            // thumbnail, which must come from images[i]. Both lists come from Directory.GetFiles,
-            // and that pairing depends on their orders lining up.
+            // thumbnail, which must come from images[i]. Both lists are sorted ordinally when read,
+            // and thumbnail names keep the originals' order, so the positions line up.
             foreach (string tagLink in tagLinks)
             {
                 string tmpName = "";
