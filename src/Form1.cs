@@ -77,7 +77,10 @@ namespace AutoTagz
         }
         private void buttonBrowse_Click(object sender, EventArgs e)
         {
-            folderBrowserDialog1.ShowDialog();
+            if (folderBrowserDialog1.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
             textBoxFolder.Text = folderBrowserDialog1.SelectedPath;
             folder = folderBrowserDialog1.SelectedPath;
             images = Directory.GetFiles(folderBrowserDialog1.SelectedPath).OrderBy(f => f, StringComparer.Ordinal).ToArray();
@@ -90,6 +93,7 @@ namespace AutoTagz
             int count = 0;
             progressBarThumb.Maximum = images.Length;
             progressBarThumb.Value = 0;
+            imageThumbnails = new string[images.Length];
 
             foreach (string image in images)
             {
@@ -98,13 +102,15 @@ namespace AutoTagz
                 // The abort callback always returns false, so creating the thumbnail is never cut
                 // short.
                 System.Drawing.Image imgPhotoThumb = imgPhoto.GetThumbnailImage(100, 100, myCallback, new IntPtr());
-                // The thumbnail is named after the original with its extension swapped for ".jpg",
-                // which keeps thumbnails sorting in the same order as the originals.
-                imgPhotoThumb.Save(thumbPath + "/thumb-" + Path.GetFileName(image).Replace(Path.GetExtension(image), ".jpg"));
+                // The thumbnail is named after the whole original name with ".jpg" added, so no two
+                // originals share one, and is listed at the original's index.
+                imageThumbnails[count] = thumbPath + "/thumb-" + Path.GetFileName(image) + ".jpg";
+                imgPhotoThumb.Save(imageThumbnails[count]);
+                imgPhotoThumb.Dispose();
+                imgPhoto.Dispose();
                 progressBarThumb.Value += 1;
                 count++;
             }
-            imageThumbnails = Directory.GetFiles(thumbPath).OrderBy(f => f, StringComparer.Ordinal).ToArray();
         }
 
         private void buttonUpload_Click(object sender, EventArgs e)
@@ -162,8 +168,8 @@ namespace AutoTagz
             progressBarTag.Maximum = images.Length;
             progressBarTag.Value = 0;
             // Links are matched to originals by position, so tagLinks[i] must come from the i-th
-            // thumbnail, which must come from images[i]. Both lists are sorted ordinally when read,
-            // and thumbnail names keep the originals' order, so the positions line up.
+            // thumbnail, which must come from images[i]. Thumb lists each thumbnail at its original's
+            // index, so the positions line up.
             foreach (string tagLink in tagLinks)
             {
                 string tmpName = "";
@@ -185,21 +191,21 @@ namespace AutoTagz
                 // The running count keeps names unique when two images match the same tags.
                 // Example: tags "x","y" for the third image give "x_y_2.png".
                 tmpName += count + Path.GetExtension(images[count]);
-                File.Copy(images[count], @folderBrowserDialog1.SelectedPath + "/Tagged/" + tmpName);
+                File.Copy(images[count], @folderBrowserDialog1.SelectedPath + "/Tagged/" + tmpName, true);
                 progressBarTag.Value += 1;
                 count++;
             }
         }
         private string[] compareArrays(string[] refArray, string[] compArray)
         {
-            // The result has one slot per found tag, so at most every found tag can match. Matches
-            // fill from the start in preferred-list order, and unused slots stay null. Example:
-            // found {a,b}, preferred {b,c,a} gives {b,a}.
+            // The result has one slot per found tag, and a preferred tag listed twice is kept once,
+            // so at most every found tag can match. Matches fill from the start in preferred-list
+            // order, and unused slots stay null. Example: found {a,b}, preferred {b,c,a} gives {b,a}.
             string[] ret = new string[refArray.Length];
             int index = 0;
             foreach (string item in compArray)
             {
-                if (refArray.Contains(item))
+                if (refArray.Contains(item) && !ret.Contains(item))
                 {
                     ret[index] = (item);
                     index++;

@@ -46,10 +46,12 @@ public class FormTests : IDisposable
         ((Button)form.Controls[button]).PerformClick();
     }
 
-    // Browse with the dialog opened on the folder and its OK button clicked, as a user would.
-    void Browse()
+    // Browse with the dialog opened on the folder and its OK button clicked, as a user would, or
+    // opened as it is and cancelled.
+    void Browse(bool ok = true)
     {
-        Field<FolderBrowserDialog>("folderBrowserDialog1").SelectedPath = folder;
+        if (ok)
+            Field<FolderBrowserDialog>("folderBrowserDialog1").SelectedPath = folder;
         Timer timer = new Timer { Interval = 200 };
         timer.Tick += (sender, e) =>
         {
@@ -57,7 +59,7 @@ public class FormTests : IDisposable
             if (dialog != null)
             {
                 timer.Stop();
-                dialog.AcceptButton.PerformClick();
+                (ok ? dialog.AcceptButton : dialog.CancelButton).PerformClick();
             }
         };
         timer.Start();
@@ -79,6 +81,8 @@ public class FormTests : IDisposable
     {
         Picture("b.png", 10, 10, Color.Red);
         Picture("a.png", 10, 10, Color.Blue);
+        Browse(false);
+        Assert.Equal("", form.Controls["textBoxFolder"].Text);
         Browse();
         Assert.Equal(folder, form.Controls["textBoxFolder"].Text);
         Assert.Equal(new[] { "a.png", "b.png" }, Field<string[]>("images").Select(Path.GetFileName));
@@ -90,17 +94,18 @@ public class FormTests : IDisposable
         Picture("c.png", 30, 200, Color.Red);
         Picture("a.bmp", 320, 40, Color.Green);
         Picture("b.png", 64, 64, Color.Blue);
+        Picture("a.png", 50, 50, Color.Yellow);
         Browse();
         Click("buttonThumb");
         string[] thumbs = Field<string[]>("imageThumbnails");
-        Assert.Equal(Field<string[]>("images").Select(image => "thumb-" + Path.GetFileNameWithoutExtension(image) + ".jpg"),
+        Assert.Equal(Field<string[]>("images").Select(image => "thumb-" + Path.GetFileName(image) + ".jpg"),
             thumbs.Select(Path.GetFileName));
         Assert.All(Directory.GetFiles(Path.Combine(folder, "thumb")), thumb =>
         {
             using (Image image = Image.FromFile(thumb))
                 Assert.Equal(new Size(100, 100), image.Size);
         });
-        Assert.Equal(3, thumbs.Length);
+        Assert.Equal(4, Directory.GetFiles(Path.Combine(folder, "thumb")).Length);
         ProgressBar bar = (ProgressBar)form.Controls["progressBarThumb"];
         Assert.Equal(bar.Maximum, bar.Value);
     }
@@ -131,7 +136,11 @@ public class FormTests : IDisposable
     [Fact]
     public void TagNamesEachCopyByItsOwnPreferredTags()
     {
+        // A thumbnail left from an earlier run, and Tag run twice.
+        Directory.CreateDirectory(Path.Combine(folder, "thumb"));
+        Picture("thumb/thumb-0.jpg", 100, 100, Color.Cyan);
         UploadFrom("dog.jpg", "cat.png");
+        Click("buttonTag");
         Click("buttonTag");
         Assert.Equal(new[] { "2.png", "cat_0.png", "outdoors_dog_sky_1.jpg" },
             Directory.GetFiles(Path.Combine(folder, "Tagged")).Select(Path.GetFileName).OrderBy(name => name));
