@@ -24,7 +24,7 @@ namespace AutoTagz
         private string[] tagList;
         private string log;
 
-        private string[] prefferedTags;
+        private string[] preferredTags;
         private WebClient webclient = new WebClient();
 
         public Form1()
@@ -35,7 +35,7 @@ namespace AutoTagz
         {
             // Both config files are read from the working directory when the form loads. Only the
             // first line of clientID.cfg is used.
-            prefferedTags = File.ReadAllLines(Directory.GetCurrentDirectory() + "/tags.cfg");
+            preferredTags = File.ReadAllLines(Directory.GetCurrentDirectory() + "/tags.cfg");
             if (String.IsNullOrEmpty(clientId))
             {
                 clientId = File.ReadAllLines(Directory.GetCurrentDirectory() + "/clientID.cfg")[0];
@@ -174,7 +174,7 @@ namespace AutoTagz
             {
                 string tmpName = "";
                 List<string> compareTags = new List<string>();
-                foreach (string item in compareArrays(getTagsIQDB(tagLink), prefferedTags))
+                foreach (string item in compareArrays(getTagsIQDB(tagLink), preferredTags))
                 {
                     compareTags.Add((item));
                 }
