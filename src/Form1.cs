@@ -57,10 +57,10 @@ namespace AutoTagz
                 // "link" value in the response.
                 string result = System.Text.Encoding.ASCII.GetString(response);
                 string pattern = "link\":\"(.*?)\"";
-                Regex findQuotes = new Regex(pattern);
-                Match matches = findQuotes.Match(result);
+                Regex findLink = new Regex(pattern);
+                Match match = findLink.Match(result);
 
-                string link = matches.ToString();
+                string link = match.ToString();
                 // The match still holds the key and quotes, and JSON escapes each slash as "\/".
                 // Both are removed here to leave a plain URL.
                 string link2 = link.Replace("link\":\"", "").Replace("\"", "").Replace("\\/", "/");
