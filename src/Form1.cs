@@ -63,8 +63,7 @@ namespace AutoTagz
                 string link = match.ToString();
                 // The match still holds the key and quotes, and JSON escapes each slash as "\/".
                 // Both are removed here to leave a plain URL.
-                string link2 = link.Replace("link\":\"", "").Replace("\"", "").Replace("\\/", "/");
-                return link2;
+                return link.Replace("link\":\"", "").Replace("\"", "").Replace("\\/", "/");
 
             }
             catch (Exception except)
@@ -176,7 +175,7 @@ namespace AutoTagz
                 List<string> compareTags = new List<string>();
                 foreach (string item in compareArrays(getTagsIQDB(tagLink), preferredTags))
                 {
-                    compareTags.Add((item));
+                    compareTags.Add(item);
                 }
 
                 foreach (string tag in compareTags)
@@ -191,7 +190,7 @@ namespace AutoTagz
                 // The running count keeps names unique when two images match the same tags.
                 // Example: tags "x","y" for the third image give "x_y_2.png".
                 tmpName += count + Path.GetExtension(images[count]);
-                File.Copy(images[count], @folderBrowserDialog1.SelectedPath + "/Tagged/" + tmpName, true);
+                File.Copy(images[count], folderBrowserDialog1.SelectedPath + "/Tagged/" + tmpName, true);
                 progressBarTag.Value += 1;
                 count++;
             }
@@ -207,7 +206,7 @@ namespace AutoTagz
             {
                 if (refArray.Contains(item) && !ret.Contains(item))
                 {
-                    ret[index] = (item);
+                    ret[index] = item;
                     index++;
                 }
             }
